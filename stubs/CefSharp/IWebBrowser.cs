@@ -15,6 +15,7 @@ namespace CefSharp
         IKeyboardHandler KeyboardHandler { get; set; }
         IContextMenuHandler MenuHandler { get; set; }
         IRequestHandler RequestHandler { get; set; }
+        IDragHandler DragHandler { get; set; }
 
         event EventHandler<JavascriptMessageReceivedEventArgs> JavascriptMessageReceived;
         event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;

@@ -45,6 +45,7 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
             m_cefBrowser.MenuHandler = new ContextMenuHandler(m_parent, WebBrowserControl.EnableDevTools);
             AddNavigationHandler();
             m_cefBrowser.RequestHandler = new RequestHandler(m_parent);
+            m_cefBrowser.DragHandler = new DragHandler(m_parent);
             m_cefBrowser.JavascriptMessageReceived +=
             (s, e) =>
             {

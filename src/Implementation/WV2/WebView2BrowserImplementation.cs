@@ -241,6 +241,7 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.WV2
                 eventArgs.FolderName = System.IO.Path.GetDirectoryName(e.ResultFilePath);
                 m_parent.RaiseDownloadStarting(eventArgs);
 
+                e.Cancel = eventArgs.Cancel;
                 e.ResultFilePath = System.IO.Path.Combine(eventArgs.FolderName, eventArgs.FileName);
                 e.Handled = true;
 

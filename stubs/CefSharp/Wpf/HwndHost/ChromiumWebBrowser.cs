@@ -35,6 +35,7 @@ namespace CefSharp.Wpf.HwndHost
         public IKeyboardHandler KeyboardHandler { get; set; }
         public IContextMenuHandler MenuHandler { get; set; }
         public IRequestHandler RequestHandler { get; set; }
+        public IDragHandler DragHandler { get; set; }
 
 #pragma warning disable CS0067 // Only the engine would raise these.
         public event EventHandler<JavascriptMessageReceivedEventArgs> JavascriptMessageReceived;
