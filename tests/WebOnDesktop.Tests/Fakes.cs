@@ -6,23 +6,19 @@ using CefSharp;
 namespace WebOnDesktop.Tests
 {
     /// <summary>
-    /// The browser that the engine hands to the handlers; it records what they ask of it.
+    /// The browser that the engine hands to the handlers; it records the reloads asked of it.
     /// </summary>
-    class FakeBrowser : IBrowser, IBrowserHost
+    class FakeBrowser : IBrowser
     {
         public List<string> Calls { get; } = new List<string>();
 
         public bool IsDisposed => false;
         public IFrame MainFrame => null;
 
-        public IBrowserHost GetHost() => this;
+        public IBrowserHost GetHost() => null;
         public void Reload(bool ignoreCache) => Calls.Add($"Reload({ignoreCache})");
-        public void CloseBrowser(bool forceClose) => Calls.Add($"CloseBrowser({forceClose})");
+        public void CloseBrowser(bool forceClose) { }
         public Task<JavascriptResponse> EvaluateScriptAsync(string script) => Task.FromResult<JavascriptResponse>(null);
-
-        public void ShowDevTools() => Calls.Add("ShowDevTools");
-        public void CloseDevTools() => Calls.Add("CloseDevTools");
-        public void SendKeyEvent(int message, int wParam, int lParam) => Calls.Add("SendKeyEvent");
     }
 
     /// <summary>
