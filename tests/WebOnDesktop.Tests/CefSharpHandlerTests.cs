@@ -1,4 +1,5 @@
 using System.Collections.Specialized;
+using System.Threading.Tasks;
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
 using Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp;
 using CefSharp;
@@ -9,6 +10,14 @@ namespace WebOnDesktop.Tests
     public class CefSharpHandlerTests
     {
         const int F5 = 0x74;
+
+        class NotReadyImplementation : CefSharpBrowserImplementationBase
+        {
+            public NotReadyImplementation()
+            {
+                m_cefBrowser = new FakeWebBrowser();
+            }
+        }
 
         static bool PreKey(IKeyboardHandler handler, IBrowser browser, KeyType type, int key)
         {
@@ -47,6 +56,12 @@ namespace WebOnDesktop.Tests
             args.PostData = null;
             handler.OnBeforeResourceLoad(null, null, null, withoutBody, null);
             Assert.Same(original, withoutBody.PostData);
+        }
+
+        [Fact]
+        public async Task ScriptBeforeTheMainFrameIsReadyCompletesWithNoResult()
+        {
+            Assert.Null(await new NotReadyImplementation().ExecuteJavascript("1 + 1"));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Threading.Tasks;
@@ -19,6 +20,30 @@ namespace WebOnDesktop.Tests
         public void Reload(bool ignoreCache) => Calls.Add($"Reload({ignoreCache})");
         public void CloseBrowser(bool forceClose) { }
         public Task<JavascriptResponse> EvaluateScriptAsync(string script) => Task.FromResult<JavascriptResponse>(null);
+    }
+
+    /// <summary>
+    /// The browser control whose main frame is not yet ready for script.
+    /// </summary>
+    class FakeWebBrowser : IWebBrowser
+    {
+        public string Address => null;
+        public void Load(string url) { }
+        public IDownloadHandler DownloadHandler { get; set; }
+        public IKeyboardHandler KeyboardHandler { get; set; }
+        public IContextMenuHandler MenuHandler { get; set; }
+        public IRequestHandler RequestHandler { get; set; }
+        public IDragHandler DragHandler { get; set; }
+#pragma warning disable CS0067
+        public event EventHandler<JavascriptMessageReceivedEventArgs> JavascriptMessageReceived;
+        public event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;
+        public event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
+        public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
+#pragma warning restore CS0067
+        public bool CanExecuteJavascriptInMainFrame => false;
+        public Task<JavascriptResponse> EvaluateScriptAsync(string script) => throw new InvalidOperationException();
+        public JavascriptObjectRepository JavascriptObjectRepository => null;
+        public IBrowser GetBrowser() => null;
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
         {
             if (!m_cefBrowser.CanExecuteJavascriptInMainFrame)
             {
-                return null;
+                return Task.FromResult<string>(null);
             }
 
             return m_cefBrowser.EvaluateScriptAsync(script).
