@@ -3,7 +3,8 @@ using System;
 namespace Autodesk.UI.Windows.WebOnDesktop.Controls
 {
     /// <summary>
-    /// FileName and FolderName start as the suggested name split in two; Cancel stops the download.
+    /// FileName and FolderName start as the suggested path split in two, the folder being the user's
+    /// Downloads folder where none is suggested; Cancel stops the download.
     /// </summary>
     public class DownloadStartingEventArgs : EventArgs
     {

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using CefSharp;
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
@@ -21,6 +22,11 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
         {
             var eventArgs = new DownloadStartingEventArgs();
             eventArgs.FolderName = Path.GetDirectoryName(downloadItem.SuggestedFileName);
+            if (String.IsNullOrEmpty(eventArgs.FolderName))
+            {
+                // A plain suggested name goes to the user's Downloads folder, as under WebView2.
+                eventArgs.FolderName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Downloads");
+            }
             eventArgs.FileName = Path.GetFileName(downloadItem.SuggestedFileName);
 
             m_control.RaiseDownloadStarting(eventArgs);
