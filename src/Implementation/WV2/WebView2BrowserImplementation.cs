@@ -281,7 +281,8 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.WV2
                     return;
                 }
 
-                if (!e.IsSuccess)
+                // A navigation that the host cancelled, or that a newer one replaced, is no load error.
+                if (!e.IsSuccess && e.WebErrorStatus != CoreWebView2WebErrorStatus.OperationCanceled)
                 {
                     m_inErrorState = true;
                     NavigateToCurrentAddress();
