@@ -21,7 +21,7 @@ namespace CefSharp
 
     public enum KeyType
     {
-        KeyDown,
+        RawKeyDown,
         Char
     }
 

@@ -31,10 +31,10 @@ namespace WebOnDesktop.Tests
             var handler = new KeyboardHandler();
             var browser = new FakeBrowser();
 
-            Assert.True(PreKey(handler, browser, KeyType.KeyDown, F5));
-            Assert.True(PreKey(handler, null, KeyType.KeyDown, F5));
+            Assert.True(PreKey(handler, browser, KeyType.RawKeyDown, F5));
+            Assert.True(PreKey(handler, null, KeyType.RawKeyDown, F5));
             Assert.False(PreKey(handler, browser, KeyType.Char, F5));
-            Assert.False(PreKey(handler, browser, KeyType.KeyDown, 0x41));
+            Assert.False(PreKey(handler, browser, KeyType.RawKeyDown, 0x41));
             Assert.Equal(new[] { "Reload(False)" }, browser.Calls);
         }
 

@@ -17,7 +17,7 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
         }
 
         /// <summary>
-        /// F5 reloads the page; Char events are skipped so one key press reloads only once.
+        /// F5 reloads the page on its raw key-down alone, so one key press reloads only once.
         /// </summary>
         bool IKeyboardHandler.OnPreKeyEvent(
             IWebBrowser browserControl,
@@ -30,7 +30,7 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
             ref bool isKeyboardShortcut)
         {
             const int F5 = 0x74;
-            if (windowsKeyCode == F5 && type != KeyType.Char)
+            if (windowsKeyCode == F5 && type == KeyType.RawKeyDown)
             {
                 if (browser != null)
                 {
