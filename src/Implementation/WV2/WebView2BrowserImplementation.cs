@@ -173,10 +173,9 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.WV2
         {
             if (!ValidateWebView()) return;
 
-            m_parent.Unloaded += (s, e) =>
-            {
-                DisposeWebView();
-            };
+            // Added once however often the web view is recreated.
+            m_parent.Unloaded -= OnParentUnloaded;
+            m_parent.Unloaded += OnParentUnloaded;
             m_webView.MessageHook += (IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled) => {
                 const int WM_DESTROY = 0x0002;
                 if (msg == WM_DESTROY)
@@ -186,6 +185,11 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.WV2
                 handled = false;
                 return IntPtr.Zero;
             };
+        }
+
+        private void OnParentUnloaded(object sender, RoutedEventArgs e)
+        {
+            DisposeWebView();
         }
 
         private void SetupContextMenuHandler()
