@@ -43,7 +43,7 @@ namespace WebOnDesktop.Tests
         {
             var args = new CustomizeRequestEventArgs("https://example.test/") { Method = "POST", PostData = new byte[] { 1, 2 } };
             args.Headers.Add("X-Test", "1");
-            IResourceRequestHandler handler = new global::Implementation.CefSharp.ResourceRequestHandler(args);
+            IResourceRequestHandler handler = new ResourceRequestHandler(args);
             var request = new FakeRequest { Method = "GET", Headers = new NameValueCollection() };
 
             Assert.Equal(CefReturnValue.Continue, handler.OnBeforeResourceLoad(null, null, null, request, null));

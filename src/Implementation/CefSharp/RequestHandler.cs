@@ -111,7 +111,7 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
 
             // Honor the "handled" flag.
             if (customizeArgs.Handled)
-                return new global::Implementation.CefSharp.ResourceRequestHandler(customizeArgs);
+                return new ResourceRequestHandler(customizeArgs);
 
             // Null keeps default request handling when the host did not mark the request as
             // handled.

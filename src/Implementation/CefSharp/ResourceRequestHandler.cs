@@ -1,7 +1,7 @@
 using Autodesk.UI.Windows.WebOnDesktop.Controls;
 using CefSharp;
 
-namespace Implementation.CefSharp
+namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
 {
     class ResourceRequestHandler : IResourceRequestHandler
     {
