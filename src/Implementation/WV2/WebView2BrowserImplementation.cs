@@ -339,9 +339,9 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.WV2
         {
             // Note: This needs to be added after registering native host objects -
             // since in Core2 we'll check whether a host object exists before creating a legacy bound one.
-            string webview2CompatibilityScript = ResourceUtils.LoadEmbededResource(
+            string cefSharpCompatibilityScript = ResourceUtils.LoadEmbededResource(
                 "Autodesk.UI.Windows.WebOnDesktop.Implementation.WV2.CefSharpCompatibilityScript.js");
-            await m_webView.CoreWebView2.AddScriptToExecuteOnDocumentCreatedAsync(webview2CompatibilityScript);
+            await m_webView.CoreWebView2.AddScriptToExecuteOnDocumentCreatedAsync(cefSharpCompatibilityScript);
         }
 
         private void ApplyBrowserSettings()
