@@ -11,8 +11,8 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
 
         public override void CreateControl(WebBrowserControl parent)
         {
-            m_cefBrowser = new ChromiumWebBrowser();
-            ChromiumWebBrowser webBrowser = m_cefBrowser as ChromiumWebBrowser;
+            ChromiumWebBrowser webBrowser = new ChromiumWebBrowser();
+            m_cefBrowser = webBrowser;
             webBrowser.BrowserSettings = new BrowserSettings(false) { TextAreaResize = CefState.Enabled };
             webBrowser.PreviewTextInput += (s, e) => {
                 ChromiumWebBrowser browser = (ChromiumWebBrowser)s;

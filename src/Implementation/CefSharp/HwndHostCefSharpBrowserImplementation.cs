@@ -14,8 +14,8 @@ namespace Autodesk.UI.Windows.WebOnDesktop.Implementation.CefSharp
         /// </summary>
         public override void CreateControl(WebBrowserControl parent)
         {
-            m_cefBrowser = new HwndHostChromiumWebBrowser();
-            var cefBrowser = m_cefBrowser as HwndHostChromiumWebBrowser;
+            var cefBrowser = new HwndHostChromiumWebBrowser();
+            m_cefBrowser = cefBrowser;
             base.CreateControl(parent);
             m_parent.m_mainPanel.Children.Add(cefBrowser);
         }
